@@ -68,9 +68,8 @@ namespace DT_171H
             int len = Marshal.SizeOf(obj);//结构体大小
             byte[] bytes = new byte[len];
             IntPtr structPtr = Marshal.AllocHGlobal(len);
-            // Passing true frees any old contents at the fresh, uninitialised block before the
-            // copy.
-            Marshal.StructureToPtr(obj, structPtr, true);
+            // Passing false frees nothing at the fresh block, which holds no old contents.
+            Marshal.StructureToPtr(obj, structPtr, false);
             Marshal.Copy(structPtr, bytes, 0, len);
             // The block is freed only if nothing above throws.
             Marshal.FreeHGlobal(structPtr);
@@ -113,7 +112,7 @@ namespace DT_171H
             try
             {
                 IntPtr ptrOut = Marshal.AllocHGlobal(sz);
-                Marshal.StructureToPtr(obj, ptrOut, true);
+                Marshal.StructureToPtr(obj, ptrOut, false);
 
                 //ptrOut包含地址无法输出，需转换byte[]
                 Marshal.Copy(ptrOut, bts, 0, sz);

@@ -22,6 +22,13 @@ namespace DT_171H
             public byte[] Data;
         }
 
+        [StructLayout(LayoutKind.Sequential)]
+        public struct Named
+        {
+            public string Name;
+            public int Id;
+        }
+
         private static readonly byte[] PacketBytes = { 0x3F, 0x01, 0x34, 0x12, 1, 2, 3, 4 };
 
         [Fact]
@@ -50,6 +57,11 @@ namespace DT_171H
             Packet packet = new Packet { Head = 0x3F, Cmd = 0x01, Len = 0x1234, Data = new byte[] { 1, 2, 3, 4 } };
             Assert.Equal(PacketBytes, AppString.StructureToByteArray(packet));
             Assert.Equal(PacketBytes, AppString.StructureToByteArray2(packet));
+            // A string field is marshalled as a pointer, so no old contents at the fresh block may
+            // be freed.
+            Named named = new Named { Name = "x", Id = 7 };
+            Assert.Equal(named, AppString.BytesToStuct(AppString.StructureToByteArray(named), typeof(Named)));
+            Assert.Equal(named, AppString.BytesToStuct(AppString.StructureToByteArray2(named), typeof(Named)));
         }
 
         [Fact]
