@@ -8,9 +8,9 @@ using Xunit;
 namespace DT_171H
 {
     /// <summary>
-    /// One test for each job of AppString and CsvHelper.
+    /// Tests of AppString and CsvHelper.
     /// </summary>
-    public class JobTests
+    public class HelperTests
     {
         [StructLayout(LayoutKind.Sequential, Pack = 1)]
         public struct Packet
