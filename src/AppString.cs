@@ -129,14 +129,13 @@ namespace DT_171H
         /// <returns>转换后的string</returns>  
         public static string StringToHexString(string s, string spanString)
         {
-            byte[] ss = System.Text.Encoding.Default.GetBytes(s);
+            byte[] bytes = System.Text.Encoding.Default.GetBytes(s);
             string hex = string.Empty;
-            for (int i = 0; i < ss.Length; i++)
+            for (int i = 0; i < bytes.Length; i++)
             {
                 // There is no zero padding, so 0x0A becomes "a". Single-digit bytes are ambiguous
                 // unless a separator is given.
-                string hehe = Convert.ToString(ss[i], 16) + spanString;
-                hex += hehe;
+                hex += Convert.ToString(bytes[i], 16) + spanString;
             }
             return hex;
         }
