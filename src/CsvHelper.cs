@@ -22,9 +22,7 @@ namespace DT_171H
             try
             {
                 string strLine = "";
-                Encoding encoding = System.Text.Encoding.Default;
                 // The file is overwritten and written as UTF-16, so it carries a byte order mark.
-                // The encoding declared on the line above is never used.
                 StreamWriter sw = new StreamWriter(strFilePath, false, System.Text.Encoding.Unicode);
 
                 // The header line holds the column names, each one after the first preceded by a
